@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[System.Serializable]
+public class lookAt : MonoBehaviour
+{
+	private Transform target;
+	public lookAt() : base()
+	{
+	}
+	public virtual void  Start()
+	{
+		target = GameObject.Find("Player").transform;
+	}
+	public virtual void  Update()
+	{
+		transform.LookAt(target);
+		Vector3 anglesX = transform.eulerAngles;
+		anglesX.x = 0;
+		transform.eulerAngles = anglesX;
+		Vector3 anglesZ = transform.eulerAngles;
+		anglesZ.z = 0;
+		transform.eulerAngles = anglesZ;
+	}
+}
