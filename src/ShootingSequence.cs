@@ -32,37 +32,18 @@ public class ShootingSequence : MonoBehaviour
 	}
 	public static Transform FindTransform(Transform parent, string name)
 	{
-		Transform result;
 		if (parent.name == name)
 		{
-			result = parent;
+			return parent;
 		}
-		else
+		foreach (Transform c in parent.GetComponentsInChildren(typeof(Transform)))
 		{
-			System.Collections.IEnumerator enumerator = parent.GetComponentsInChildren(typeof(Transform)).GetEnumerator();
-			try
+			if (c.name == name)
 			{
-				while (enumerator.MoveNext())
-				{
-					Component c = (Component)enumerator.Current;
-					if (((Transform)c).name == name)
-					{
-						Transform result2 = (Transform)c;
-						return result2;
-					}
-				}
+				return c;
 			}
-			finally
-			{
-				System.IDisposable disposable = enumerator as System.IDisposable;
-				if (disposable != null)
-				{
-					disposable.Dispose();
-				}
-			}
-			result = null;
 		}
-		return result;
+		return null;
 	}
 	public virtual void  Start()
 	{
@@ -172,10 +153,10 @@ public class ShootingSequence : MonoBehaviour
 					}
 					if (raycastHit.collider.gameObject.name == "cowboyrun")
 					{
-						animation = (SkeletonAnimation)((Component)FindTransform(raycastHit.collider.gameObject.transform, "cowboy")).GetComponent(typeof(SkeletonAnimation));
+						animation = (SkeletonAnimation)FindTransform(raycastHit.collider.gameObject.transform, "cowboy").GetComponent(typeof(SkeletonAnimation));
 						iTween.Stop(raycastHit.collider.gameObject);
 						raycastHit.collider.gameObject.renderer.enabled = false;
-						((Component)FindTransform(raycastHit.collider.gameObject.transform, "cowboy")).renderer.enabled = true;
+						FindTransform(raycastHit.collider.gameObject.transform, "cowboy").renderer.enabled = true;
 					}
 					if (raycastHit.collider.gameObject.name == "boss")
 					{
