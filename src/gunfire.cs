@@ -38,13 +38,11 @@ public class gunfire : MonoBehaviour
 	{
 		if (transform.localScale.x > 0.2f)
 		{
-			float newX = transform.localScale.x - 0.3f;
 			Vector3 scaleX = transform.localScale;
-			scaleX.x = newX;
+			scaleX.x -= 0.3f;
 			transform.localScale = scaleX;
-			float newY = transform.localScale.y - 0.3f;
 			Vector3 scaleY = transform.localScale;
-			scaleY.y = newY;
+			scaleY.y -= 0.3f;
 			transform.localScale = scaleY;
 		}
 	}

@@ -21,9 +21,8 @@ public class lookAt_cowboy : MonoBehaviour
 		Vector3 anglesZ = transform.eulerAngles;
 		anglesZ.z = 0;
 		transform.eulerAngles = anglesZ;
-		float turnedY = transform.eulerAngles.y + 180f;
 		Vector3 anglesY = transform.eulerAngles;
-		anglesY.y = turnedY;
+		anglesY.y += 180f;
 		transform.eulerAngles = anglesY;
 	}
 }

@@ -31,9 +31,8 @@ public class perekatipole : MonoBehaviour
 	}
 	public virtual void  Right()
 	{
-		float newX = gameObject.transform.localPosition.x + 20f;
 		Vector3 position = gameObject.transform.localPosition;
-		position.x = newX;
+		position.x += 20f;
 		gameObject.transform.localPosition = position;
 		Left();
 	}
