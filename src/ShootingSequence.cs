@@ -114,9 +114,9 @@ public class ShootingSequence : MonoBehaviour
 			returnArgs.Add("easetype", "easeOutSine");
 			iTween.RotateTo(coltReturn, returnArgs);
 
-			Vector3 vector = GameObject.Find("pricel").transform.TransformDirection(Vector3.forward);
+			Vector3 direction = GameObject.Find("pricel").transform.TransformDirection(Vector3.forward);
 			RaycastHit raycastHit;
-			if (Physics.Raycast(GameObject.Find("pricel").transform.position, vector, out raycastHit, 100))
+			if (Physics.Raycast(GameObject.Find("pricel").transform.position, direction, out raycastHit, 100))
 			{
 				if (raycastHit.collider.gameObject.name == "starterimg")
 				{
@@ -142,8 +142,8 @@ public class ShootingSequence : MonoBehaviour
 				{
 					raycastHit.collider.enabled = false;
 
-					GameObject gameObject = (GameObject)Resources.Load("Prefabs/Blood_Around", typeof(GameObject)); 
-					Instantiate(gameObject, raycastHit.collider.transform.position, Quaternion.identity);
+					GameObject bloodPrefab = (GameObject)Resources.Load("Prefabs/Blood_Around", typeof(GameObject)); 
+					Instantiate(bloodPrefab, raycastHit.collider.transform.position, Quaternion.identity);
 					StartCoroutine(ShowCorpse(raycastHit.collider.gameObject));
 
 					SkeletonAnimation animation = null;

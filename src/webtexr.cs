@@ -6,19 +6,19 @@ public class webtexr : MonoBehaviour
 {
 	private int finded;
 	private int fire;
-	private GameObject pricelgo;
-	private GameObject pricelgo_s;
+	private GameObject gun;
+	private GameObject vrCamera;
 	public webtexr() : base()
 	{
 	}
 	public virtual void  Start()
 	{
 		Screen.sleepTimeout = -1;
-		pricelgo = GameObject.Find("bluetest");
-		pricelgo_s = GameObject.Find("VRCamera");
+		gun = GameObject.Find("bluetest");
+		vrCamera = GameObject.Find("VRCamera");
 	}
 	public virtual void  Update()
 	{
-		pricelgo.transform.rotation = Quaternion.Lerp(pricelgo.transform.rotation, pricelgo_s.transform.rotation, Time.deltaTime* 5);
+		gun.transform.rotation = Quaternion.Lerp(gun.transform.rotation, vrCamera.transform.rotation, Time.deltaTime* 5);
 	}
 }
