@@ -13,7 +13,7 @@ public class webtexr : MonoBehaviour
 	}
 	public virtual void  Start()
 	{
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		gun = GameObject.Find("bluetest");
 		vrCamera = GameObject.Find("VRCamera");
 	}
