@@ -215,15 +215,12 @@ public class ShootingSequence : MonoBehaviour
 		if (checkpoint < 8)
 		{
 			iTween.MoveTo(GameObject.Find("Player"), iTween.Hash(
-				new object[]
-				{
-					"path",
-					iTweenPath.GetPath("path_" + this.checkpoint),
-					"time",
-					10,
-					"easeType",
-					iTween.EaseType.easeInOutSine
-				}
+				"path",
+				iTweenPath.GetPath("path_" + checkpoint),
+				"time",
+				10,
+				"easeType",
+				iTween.EaseType.easeInOutSine
 			));
 		}
 		else
